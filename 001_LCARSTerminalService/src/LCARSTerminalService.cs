@@ -55,6 +55,9 @@ namespace LCARSTerminalService {
     }
 
     internal static class Program {
+        private static void Main() {
+            global::System.ServiceProcess.ServiceBase.Run(new global::LCARSTerminalService.LCARSTerminalService());
+        }
     }
 
     /// <summary>

@@ -11,6 +11,15 @@ namespace LCARS_Terminal
     {
         // ----------------------------------------------------------------------
         /// <summary>
+        /// Protected constructor with the exception's message.
+        /// </summary>
+        protected AbstractBusinessException(string message)
+            : base(message)
+        {
+        }
+
+        // ----------------------------------------------------------------------
+        /// <summary>
         /// Protected constructor for deserialization. 
         /// </summary>
         protected AbstractBusinessException(SerializationInfo info, StreamingContext context)

@@ -188,6 +188,7 @@ namespace LCARS_Terminal {
         InaktivNetwork,
         InaktivOptical,
         InaktivRam,
+        Normal,
     }
 
     public enum DriveSection {
@@ -221,6 +222,9 @@ namespace LCARS_Terminal {
         Confirm,
         Delay,
         Direct
+    }
+
+    public enum Buttons {
     }
 
     public enum Sounds {
@@ -402,6 +406,9 @@ namespace LCARS_Terminal {
     }
 
     // ToDo
+    public class ToDo {
+    }
+
     public class ToDoGroup {
         public string Name;
         public Brush Brush;

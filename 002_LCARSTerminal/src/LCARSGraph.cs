@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
@@ -371,7 +370,7 @@ namespace LCARS_Terminal
                     PathFigure prevFigure = new PathFigure();
                     PathGeometry newGeometry = new PathGeometry();
                     PathGeometry prevGeometry = new PathGeometry();
-                    Point newPt;
+                    Point newPt = new Point();
                     double width = gridLines.ActualWidth;
                     double height = gridLines.ActualHeight;
                     double spaceX = width / (valueMax - 1);

@@ -11,6 +11,12 @@ namespace LCARS_Terminal
 	public class Logger
 	{
 		/// <summary>
+		/// Placeholders for a Timing text: the elapsed time, the start time and the end time.
+		/// </summary>
+		public const string TimeSpanFull = nameof(TimeSpanFull);
+		public const string TimeFrom = nameof(TimeFrom);
+		public const string TimeTo = nameof(TimeTo);
+		/// <summary>
 		/// Placeholder words in the text are swapped for timeArgs at the same index, so both arrays
 		/// must keep the same order.
 		/// </summary>
@@ -180,10 +186,9 @@ namespace LCARS_Terminal
 				return;
 
 			var stack = new StackTrace();
-			// Frame 0 is always LogInt itself, so this check is always false and the frame at
-			// stackdepth - 1 is used. Public wrappers pass 2, giving their caller; Timing passes 3
-			// to skip its extra frame.
-			var frame = stack.GetFrame(0).GetMethod().Name.Equals("Log") ? stack.GetFrame(stackdepth) : stack.GetFrame(stackdepth - 1);
+			// Frame 0 is LogInt itself, so the frame at stackdepth is used. Public wrappers pass 2,
+			// giving their caller; Timing passes 3 to skip its extra frame.
+			var frame = stack.GetFrame(0).GetMethod().Name.Equals("LogInt") ? stack.GetFrame(stackdepth) : stack.GetFrame(stackdepth - 1);
 			var thread = $"{Thread.CurrentThread.Name}/{Thread.CurrentThread.ManagedThreadId}";
 
 			// Prepend class name to log text.

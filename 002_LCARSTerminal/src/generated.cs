@@ -81,11 +81,11 @@ namespace LCARS_Terminal {
     public class IllegalStateException : AbstractBusinessException {
         
         /// <summary>
-        /// Assigns the fixed German message through the base class's Message member, so every
-        /// instance made this way carries the same text.
+        /// Passes the fixed German message to the base constructor, so every instance made this
+        /// way carries the same text.
         /// </summary>
-        public IllegalStateException() {
-            this.Message = "Ungültiger Systemzustand";
+        public IllegalStateException() : 
+                base("Ungültiger Systemzustand") {
         }
         
         protected IllegalStateException(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : 

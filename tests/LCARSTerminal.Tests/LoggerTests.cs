@@ -1,0 +1,56 @@
+using System.Linq;
+using log4net;
+using log4net.Appender;
+using log4net.Config;
+using LCARS_Terminal;
+using Xunit;
+
+namespace LCARSTerminal.Tests
+{
+	public class LoggerTests
+	{
+		private static readonly MemoryAppender appender = new MemoryAppender();
+
+		static LoggerTests()
+		{
+			BasicConfigurator.Configure(LogManager.GetRepository(typeof(Logger).Assembly), appender);
+		}
+
+		private static log4net.Core.LoggingEvent LogAndTake(System.Action log)
+		{
+			lock (appender)
+			{
+				appender.Clear();
+				log();
+				return appender.PopAllEvents().Single();
+			}
+		}
+
+		[Fact]
+		public void EntryCarriesTheCallersLoggerAndLocation()
+		{
+			var entry = LogAndTake(() => Logger.Info("hello {0}", 42));
+			Assert.Equal(typeof(LoggerTests).FullName, entry.LoggerName.Split('+')[0]);
+			Assert.StartsWith(typeof(LoggerTests).FullName, entry.RenderedMessage);
+			Assert.EndsWith("\thello 42", entry.RenderedMessage);
+		}
+
+		[Fact]
+		public void TimingResolvesToItsCallerAndReplacesAPlaceholder()
+		{
+			Logger.TimingStart(LogLevel.Info, "start");
+			var entry = LogAndTake(() => Logger.Timing(LogLevel.Info, "done at " + Logger.TimeTo));
+			Assert.Equal(typeof(LoggerTests).FullName, entry.LoggerName.Split('+')[0]);
+			Assert.DoesNotContain(Logger.TimeTo, entry.RenderedMessage);
+			Assert.EndsWith("\tdone at " + System.DateTime.Now.ToShortTimeString(), entry.RenderedMessage);
+		}
+
+		[Fact]
+		public void ClosingTimingWithoutPlaceholderAppendsTheElapsedTime()
+		{
+			Logger.TimingStart(LogLevel.Info, "start");
+			var entry = LogAndTake(() => Logger.Timing(LogLevel.Info, "load"));
+			Assert.Matches(@"\tload \(\d+,\d+ s\)$", entry.RenderedMessage);
+		}
+	}
+}
