@@ -38,6 +38,16 @@ namespace LCARS_Terminal
         private Brush singleBrush;
 
         /// <summary>
+        /// Initialisiert eine neue Instanz der LCARSEnd Klasse.
+        /// </summary>
+        public LCARSEnd()
+        {
+            InitializeComponent();
+            // The corner radius follows the size, so every resize has to rebuild it.
+            SizeChanged += Event_SizeChanged;
+        }
+
+        /// <summary>
         /// Gibt die Ausrichtung des Balkenabschlusses wieder.
         /// </summary>
         [System.ComponentModel.Category("Eigene Eigenschaften")]

@@ -39,6 +39,21 @@ namespace LCARS_Terminal
         public double ActualScaleMax { get; private set; }
 
         /// <summary>
+        /// Initialisiert eine neue Instanz der LCARSGraph Klasse.
+        /// </summary>
+        public LCARSGraph()
+        {
+            InitializeComponent();
+            lineList = new List<LineData>();
+            // Number of samples a line keeps.
+            valueMax = 60;
+            columnGroup = 1;
+            // NaN scales the graph from its values.
+            scaleMin = double.NaN;
+            scaleMax = double.NaN;
+        }
+
+        /// <summary>
         /// Legt fest oder gibt fest, ob der Graph sich aktualisieren kann.
         /// </summary>
         [System.ComponentModel.Category("Eigene Eigenschaften")]

@@ -26,6 +26,16 @@ namespace LCARS_Terminal
 		LinearGradientBrush disabledBar;
 		
 		public event EventHandler ValueChanged;
+
+		public LCARSSlider()
+		{
+			InitializeComponent();
+			// A disabled slider is drawn in grays: the bar as a gradient, the lines in one tone.
+			gray33 = System.Windows.Media.Color.FromRgb(0x33, 0x33, 0x33);
+			gray66 = System.Windows.Media.Color.FromRgb(0x66, 0x66, 0x66);
+			disabledBar = new LinearGradientBrush(gray66, gray33, 90.0);
+			disabledBrush = new SolidColorBrush(gray66);
+		}
 		
 		[Category("Pinsel")]
 		public Brush BarBrush

@@ -8,6 +8,11 @@ namespace LCARS_Terminal
 	/// </summary>
 	public partial class LCARSTooltip : System.Windows.Controls.Primitives.Popup
 	{
+		public LCARSTooltip()
+		{
+			InitializeComponent();
+		}
+
 		/// <summary>
 		/// Cursor and FontSize are passed to the inner TextBlock, as a Popup does not render them
 		/// itself.

@@ -5,6 +5,10 @@ using log4net.Config;
 using LCARS_Terminal;
 using Xunit;
 
+// Other tests log too (LocalizeExtension on a missing resource), so no two tests run at once and
+// the memory appender sees only the entries of the test that reads it.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace LCARSTerminal.Tests
 {
 	public class LoggerTests
