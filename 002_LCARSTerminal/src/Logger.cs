@@ -18,9 +18,9 @@ namespace LCARS_Terminal
 		public const string TimeTo = nameof(TimeTo);
 		/// <summary>
 		/// Placeholder words in the text are swapped for timeArgs at the same index, so both arrays
-		/// must keep the same order.
+		/// must keep the same order. TimeSpanFull comes before TimeSpan, which is part of it.
 		/// </summary>
-		private static readonly string[] TIME_ARGS = { nameof(TimeSpan), nameof(TimeSpanFull), nameof(TimeFrom), nameof(TimeTo) };
+		private static readonly string[] TIME_ARGS = { nameof(TimeSpanFull), nameof(TimeSpan), nameof(TimeFrom), nameof(TimeTo) };
 		/// <summary>
 		/// One stack per thread lets TimingStart/Timing pairs nest, and lets threads time
 		/// independently without locking.

@@ -43,10 +43,15 @@ namespace LCARSTerminal.Tests
 		public void TimingResolvesToItsCallerAndReplacesAPlaceholder()
 		{
 			Logger.TimingStart(LogLevel.Info, "start");
+			var before = System.DateTime.Now.ToShortTimeString();
 			var entry = LogAndTake(() => Logger.Timing(LogLevel.Info, "done at " + Logger.TimeTo));
 			Assert.Equal(typeof(LoggerTests).FullName, entry.LoggerName.Split('+')[0]);
-			Assert.DoesNotContain(Logger.TimeTo, entry.RenderedMessage);
-			Assert.EndsWith("\tdone at " + System.DateTime.Now.ToShortTimeString(), entry.RenderedMessage);
+			var times = new[] { before, System.DateTime.Now.ToShortTimeString() };
+			Assert.Contains(times, time => entry.RenderedMessage.EndsWith("\tdone at " + time));
+
+			Logger.TimingStart(LogLevel.Info, "start");
+			entry = LogAndTake(() => Logger.Timing(LogLevel.Info, "took " + Logger.TimeSpanFull));
+			Assert.Matches(@"\ttook \d+,\d+ s$", entry.RenderedMessage);
 		}
 
 		[Fact]
