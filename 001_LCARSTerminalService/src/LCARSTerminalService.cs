@@ -24,28 +24,27 @@ namespace LCARSTerminalService {
         /// Opens the WCF host for IServiceInterface; its endpoint comes from the App.config.
         /// </summary>
         protected override void OnStart(string[] args) {
-            global::LCARSTerminalService.LCARSTerminalService.ServiceStatus serviceStatus = new global::LCARSTerminalService.LCARSTerminalService.ServiceStatus();
-            serviceStatus.dwCurrentState = global::LCARSTerminalService.LCARSTerminalService.ServiceState.SERVICE_START_PENDING;
-            serviceStatus.dwWaitHint = 100000;
-            SetServiceStatus(this.ServiceHandle, ref serviceStatus);
+            this.reportState(global::LCARSTerminalService.LCARSTerminalService.ServiceState.SERVICE_START_PENDING);
             this.eventLog.WriteEntry("LCARSTerminalService starting.");
             this.host = new global::System.ServiceModel.ServiceHost(typeof(global::LCARSTerminalService.ServiceImplementation));
             this.host.Open();
-            serviceStatus.dwCurrentState = global::LCARSTerminalService.LCARSTerminalService.ServiceState.SERVICE_RUNNING;
-            SetServiceStatus(this.ServiceHandle, ref serviceStatus);
+            this.reportState(global::LCARSTerminalService.LCARSTerminalService.ServiceState.SERVICE_RUNNING);
         }
 
         protected override void OnStop() {
-            global::LCARSTerminalService.LCARSTerminalService.ServiceStatus serviceStatus = new global::LCARSTerminalService.LCARSTerminalService.ServiceStatus();
-            serviceStatus.dwCurrentState = global::LCARSTerminalService.LCARSTerminalService.ServiceState.SERVICE_STOP_PENDING;
-            serviceStatus.dwWaitHint = 100000;
-            SetServiceStatus(this.ServiceHandle, ref serviceStatus);
+            this.reportState(global::LCARSTerminalService.LCARSTerminalService.ServiceState.SERVICE_STOP_PENDING);
             this.eventLog.WriteEntry("LCARSTerminalService stopping.");
             if (this.host != null) {
                 this.host.Close();
                 this.host = null;
             }
-            serviceStatus.dwCurrentState = global::LCARSTerminalService.LCARSTerminalService.ServiceState.SERVICE_STOPPED;
+            this.reportState(global::LCARSTerminalService.LCARSTerminalService.ServiceState.SERVICE_STOPPED);
+        }
+
+        private void reportState(global::LCARSTerminalService.LCARSTerminalService.ServiceState state) {
+            global::LCARSTerminalService.LCARSTerminalService.ServiceStatus serviceStatus = new global::LCARSTerminalService.LCARSTerminalService.ServiceStatus();
+            serviceStatus.dwCurrentState = state;
+            serviceStatus.dwWaitHint = 100000;
             SetServiceStatus(this.ServiceHandle, ref serviceStatus);
         }
 
