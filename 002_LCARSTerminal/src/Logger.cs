@@ -254,7 +254,7 @@ namespace LCARS_Terminal
 			if (span.Hours > 0)
 				return string.Format("{0}:{1,2}{2}", (int)span.TotalHours, span.Minutes, includeUnit ? " h" : "");
 			if (span.Minutes > 10)
-				return string.Format("{0}:{1}{2}", (int)span.TotalHours, span.Minutes, span.Seconds, includeUnit ? " min" : "");
+				return string.Format("{0}:{1}:{2}{3}", (int)span.TotalHours, span.Minutes, span.Seconds, includeUnit ? " min" : "");
 			if (span.Minutes > 0)
 				return string.Format("{0}:{1}{2}", span.Minutes, span.Seconds, includeUnit ? " min" : "");
 			// Milliseconds are not zero-padded, so 2 s 5 ms prints "2,5 s".

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows;
+using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
 
@@ -17,6 +18,8 @@ namespace LCARS_Terminal
 			Title = Localizer.Get("LogoText");
 
 			bow.Text = Localizer.Get("Monitoring");
+			// The first brush is applied at once; the timer only changes it later.
+			bow.SingleBrush = LCARSBrush.Orange;
 			bow.BrushList = new List<Brush> { LCARSBrush.Orange, LCARSBrush.Ocker, LCARSBrush.Beige };
 			bow.InitTimer(new Random());
 			end.SingleBrush = LCARSBrush.Violet;
@@ -25,6 +28,8 @@ namespace LCARS_Terminal
 			button.PressedBrush = LCARSBrush.Yellow;
 			button.BrushList = new List<Brush> { LCARSBrush.Blue, LCARSBrush.LightBlue, LCARSBrush.DarkViolet };
 			tooltip.Text = Localizer.Get("Info");
+			// The popup's text inherits this; the popup itself is drawn on black.
+			TextElement.SetForeground(tooltip, LCARSBrush.Beige);
 
 			graph.LineBrush = LCARSBrush.Gray66;
 			graph.Columns = 10;
@@ -35,14 +40,17 @@ namespace LCARS_Terminal
 			slider.BarBrush = LCARSBrush.LightYellow;
 			slider.LineBrush = LCARSBrush.Gray66;
 			slider.NumberBrush = LCARSBrush.Beige;
+			// A background makes the whole control take the mouse, not only the filled bar.
+			slider.Background = LCARSBrush.Black;
 			slider.ValueChanged += Slider_ValueChanged;
+			slider.Value = 0.75;
 
 			message.Text = Localizer.Get("Message");
 			message.Foreground = LCARSBrush.Beige;
 			scrollViewer.VerticalScrollBar = scrollBar;
 
+			// No line brush: it would also fill the gripper, which covers the value bar.
 			scale.BarBrush = LCARSBrush.Orange;
-			scale.LineBrush = LCARSBrush.Gray66;
 		}
 
 		private void Slider_ValueChanged(object sender, EventArgs e)

@@ -61,5 +61,17 @@ namespace LCARSTerminal.Tests
 			var entry = LogAndTake(() => Logger.Timing(LogLevel.Info, "load"));
 			Assert.Matches(@"\tload \(\d+,\d+ s\)$", entry.RenderedMessage);
 		}
+
+		[Fact]
+		public void SpanOfMoreThanTenMinutesShowsMinutesSecondsAndUnit()
+		{
+			// A timing started 11 min 5 s ago, pushed where TimingStart keeps its start times.
+			var starts = (System.Collections.Generic.Stack<long>)typeof(Logger)
+				.GetProperty("MeasurementStartTimes", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+				.GetValue(null);
+			starts.Push(System.DateTime.Now.Ticks - new System.TimeSpan(0, 11, 5).Ticks);
+			var entry = LogAndTake(() => Logger.Timing(LogLevel.Info, "took " + Logger.TimeSpanFull));
+			Assert.EndsWith("\ttook 0:11:5 min", entry.RenderedMessage);
+		}
 	}
 }
