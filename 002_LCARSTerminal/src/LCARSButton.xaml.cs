@@ -13,10 +13,15 @@ namespace LCARS_Terminal {
 		/// </summary>
 		static Random random;
 		/// <summary>
-		/// One timer drives the colour cycling, created by the first button constructed; its Tick
-		/// is wired to that first instance only, so later buttons are not redrawn by it.
+		/// One timer drives the colour cycling, created by the first button constructed; every
+		/// button wires its own Tick handler to it.
 		/// </summary>
 		static System.Windows.Forms.Timer brushTimer;
+		/// <summary>
+		/// How many buttons have a brush list; the shared timer runs while any has one.
+		/// </summary>
+		static int cyclingButtons;
+		bool cycling;
 
 		bool isChecked;
 
@@ -150,16 +155,16 @@ namespace LCARS_Terminal {
 			if (random==null) {
 				random=new Random();
 			}
-			// Only the first constructor creates the timer; its Start or Stop depends on that
-			// instance's list, which is still null here, so it starts stopped.
+			// Only the first constructor creates the timer; it starts stopped, since no button
+			// has a list yet.
 			if (brushTimer==null) {
 				brushTimer=new System.Windows.Forms.Timer();
-				brushTimer.Tick+=new EventHandler(brushTimer_Tick);
 				// The Windows Forms timer fires on the UI thread every 1.5 seconds, so
 				// updateBorder may touch the visuals directly.
 				brushTimer.Interval=1500;
 				updateTimer();
 			}
+			brushTimer.Tick+=new EventHandler(brushTimer_Tick);
 		}
 
 		/// <summary>
@@ -170,7 +175,11 @@ namespace LCARS_Terminal {
 			if (brushTimer==null) {
 				return;
 			}
-			if (brushList!=null&&brushList.Count>0) {
+			if (cycling!=(brushList!=null&&brushList.Count>0)) {
+				cycling=!cycling;
+				cyclingButtons+=cycling?1:-1;
+			}
+			if (cyclingButtons>0) {
 				brushTimer.Start();
 			} else {
 				brushTimer.Stop();
@@ -535,8 +544,8 @@ namespace LCARS_Terminal {
 				label.Content=value;
 			}
 			get {
-				// Throws if no text was ever set, because the label content is then null.
-				return label.Content.ToString();
+				// Null if no text was ever set.
+				return label.Content?.ToString();
 			}
 		}
 		#endregion
@@ -613,14 +622,14 @@ namespace LCARS_Terminal {
 		void updateBorder() {
 			//Pinsel wählen:
 			Brush brush;
-			// Priority order: disabled, hover, pressed, checked, timer colour, single brush; a
+			// Priority order: disabled, pressed, hover, checked, timer colour, single brush; a
 			// null brush at any level falls through to the next.
 			if (!IsEnabled&&DisabledBrush!=null) {
 				brush=DisabledBrush;
-			} else if (IsMouseOver&&hoverBrush!=null) {
-				brush=hoverBrush;
 			} else if (IsPressed&&pressedBrush!=null) {
 				brush=pressedBrush;
+			} else if (IsMouseOver&&hoverBrush!=null) {
+				brush=hoverBrush;
 			} else if (checkerPosition!=CheckerPosition.None&&IsChecked&&pressedBrush!=null) {
 				brush=pressedBrush;
 			} else if (brushList!=null&&brushList.Count>0&&timerBrush!=null) {

@@ -328,7 +328,7 @@ namespace LCARS_Terminal
                 green.R = data.color.R;
                 green.G = data.color.G;
                 green.B = data.color.B;
-                green.A = (byte)Math.Round(((1.0-(data.valueIdx-0.5)/(valueMax - 1)*2.0) * 255.0));
+                green.A = (byte)Math.Round(((1.0-(data.valueIdx-0.5*(valueMax - 1))/(valueMax - 1)*2.0) * 255.0));
                 if (!fading)
                 {
                     brush.GradientStops.Add(new GradientStop(green, 0.0));

@@ -121,11 +121,8 @@ namespace LCARS_Terminal
 				if (hScrollBar != null)
 				{
 					hScrollBar.ValueChanged -= scrollHorizontal;
-					if (hScrollBar.BindingGroup != null)
-					{
-						hScrollBar.BindingGroup.ClearValue(System.Windows.Controls.Primitives.RangeBase.MaximumProperty);
-						hScrollBar.BindingGroup.ClearValue(System.Windows.Controls.Primitives.ScrollBar.ViewportSizeProperty);
-					}
+					hScrollBar.ClearValue(System.Windows.Controls.Primitives.RangeBase.MaximumProperty);
+					hScrollBar.ClearValue(System.Windows.Controls.Primitives.ScrollBar.ViewportSizeProperty);
 					// Resetting Maximum to 0 leaves the detached bar with no range to scroll.
 					hScrollBar.Maximum = 0;
 				}
@@ -151,11 +148,8 @@ namespace LCARS_Terminal
 				if (vScrollBar != null)
 				{
 					vScrollBar.ValueChanged -= scrollVertical;
-					if (vScrollBar.BindingGroup != null)
-					{
-						vScrollBar.BindingGroup.ClearValue(System.Windows.Controls.Primitives.RangeBase.MaximumProperty);
-						vScrollBar.BindingGroup.ClearValue(System.Windows.Controls.Primitives.ScrollBar.ViewportSizeProperty);
-					}
+					vScrollBar.ClearValue(System.Windows.Controls.Primitives.RangeBase.MaximumProperty);
+					vScrollBar.ClearValue(System.Windows.Controls.Primitives.ScrollBar.ViewportSizeProperty);
 					vScrollBar.Maximum = 0;
 				}
 

@@ -207,8 +207,8 @@ namespace LCARS_Terminal
 			var assemblyName = assembly.GetName()
 				.Name + ".";
 			var shortResourceName = resourceName;
-			// The assembly-qualified key is tried first; the bare key only exists while exactly
-			// one registered assembly has that class name.
+			// The assembly-qualified key is tried first; the bare key gives a manager only while
+			// exactly one registered resource has that class name.
 			if (RESOURCE_MANAGER_CACHE.ContainsKey(assemblyName + shortResourceName))
 			{
 				return RESOURCE_MANAGER_CACHE[assemblyName + shortResourceName];
@@ -246,11 +246,11 @@ namespace LCARS_Terminal
 						0
 						, file.Length - RESOURCEFILE_EXTENSION.Length
 					);
-					// Strips ".Resources" before finding the last dot, so
-					// "App.Lang.Texts.Resources" gives class name "Texts.Resources".
+					// Strips ".Resources", where present, before finding the last dot, so
+					// "App.Lang.Texts.Resources" gives class name "Texts.Resources" and "App.g" gives "g".
 					var classNameStartingPosition = fullName.Substring(
 						0
-						, fullName.Length - RESOURCE_EXTENSION.Length
+						, fullName.EndsWith(RESOURCE_EXTENSION) ? fullName.Length - RESOURCE_EXTENSION.Length : fullName.Length
 					)
 						.LastIndexOf('.');
 					var className = classNameStartingPosition < 0
@@ -260,17 +260,13 @@ namespace LCARS_Terminal
 						fullName
 						, assembly
 					);
-					// Adding the same qualified name again throws, which only KNOWN_ASSEMBLIES
-					// prevents.
-					RESOURCE_MANAGER_CACHE.Add(
-						defaultResourceFilePrefix + className
-						, manager
-					);
-					// A bare name seen in a second assembly is removed rather than replaced, so an
-					// ambiguous short name never resolves. A third occurrence adds it back.
+					// A class name that appears twice in one assembly keeps the later manager.
+					RESOURCE_MANAGER_CACHE[defaultResourceFilePrefix + className] = manager;
+					// A bare name seen a second time is set to null rather than replaced, so an
+					// ambiguous short name never resolves, however often it appears.
 					if (RESOURCE_MANAGER_CACHE.ContainsKey(className))
 					{
-						RESOURCE_MANAGER_CACHE.Remove(className);
+						RESOURCE_MANAGER_CACHE[className] = null;
 					}
 					else
 					{

@@ -159,9 +159,11 @@ namespace LCARS_Terminal
 		public static bool IsEnabled(LogLevel logLevel)
 		{
 			var stack = new StackTrace();
-			// Called from LogInt, frame 1 is LogInt, so this normally resolves to the wrapper, not
-			// the caller, and the level is checked against the Logger logger's configuration.
-			var frame = stack.GetFrame(1).GetMethod().Name.Equals("Timing") ? stack.GetFrame(3) : stack.GetFrame(1);
+			// Called from LogInt, frame 1 is LogInt and frame 2 the wrapper or Timing, so the level is
+			// checked against the logger of the caller at frame 3, or at frame 4 past Timing.
+			var frame = stack.GetFrame(1).GetMethod().Name.Equals("LogInt")
+				? (stack.GetFrame(2).GetMethod().Name.Equals("Timing") ? stack.GetFrame(4) : stack.GetFrame(3))
+				: (stack.GetFrame(1).GetMethod().Name.Equals("Timing") ? stack.GetFrame(3) : stack.GetFrame(1));
 			var callingType = frame == null ? null : frame.GetMethod()?.DeclaringType;
 			var logger = callingType == null ? log4net.LogManager.GetLogger(typeof(Logger)) : log4net.LogManager.GetLogger(callingType);
 			switch (logLevel)
@@ -252,13 +254,13 @@ namespace LCARS_Terminal
 			if (span.Equals(TimeSpan.MaxValue))
 				return "infinity";
 			if (span.Hours > 0)
-				return string.Format("{0}:{1,2}{2}", (int)span.TotalHours, span.Minutes, includeUnit ? " h" : "");
+				return string.Format("{0}:{1:00}{2}", (int)span.TotalHours, span.Minutes, includeUnit ? " h" : "");
 			if (span.Minutes > 10)
 				return string.Format("{0}:{1}:{2}{3}", (int)span.TotalHours, span.Minutes, span.Seconds, includeUnit ? " min" : "");
 			if (span.Minutes > 0)
 				return string.Format("{0}:{1}{2}", span.Minutes, span.Seconds, includeUnit ? " min" : "");
-			// Milliseconds are not zero-padded, so 2 s 5 ms prints "2,5 s".
-			return string.Format("{0},{1}{2}", span.Seconds, span.Milliseconds, includeUnit ? " s" : "");
+			// Milliseconds are zero-padded, so 2 s 5 ms prints "2,005 s".
+			return string.Format("{0},{1:000}{2}", span.Seconds, span.Milliseconds, includeUnit ? " s" : "");
 		}
 	}
 }

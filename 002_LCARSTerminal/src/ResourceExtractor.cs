@@ -29,9 +29,9 @@ namespace LCARS_Terminal
 
 			try
 			{
-				// Two levels up from the system folder; "@%SystemRoot%\" in the path is replaced
-				// by this folder.
-				string dllFolder = Path.GetFullPath(Environment.SystemDirectory + @"\..\..\");
+				// One level up from the system folder, the Windows folder; "@%SystemRoot%\" in the
+				// path is replaced by this folder.
+				string dllFolder = Path.GetFullPath(Environment.SystemDirectory + @"\..\");
 
 				// Load the dll library
 				string[] parts = strRegistryResourcePath.Split(new char[] { ',', '#' });

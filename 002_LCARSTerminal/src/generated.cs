@@ -175,8 +175,9 @@ namespace LCARS_Terminal {
             get {
                 return this.brushList;
             }
-            // Assigning the list starts or stops the timer. Adding to or removing from the list
-            // returned by the getter does not, until the next tick or assignment.
+            // Assigning the list starts or stops the timer; stopping it restores the single brush.
+            // Adding to or removing from the list returned by the getter does not, until the next
+            // tick or assignment.
             set {
                 this.brushList = value;
                 this.updateTimer();
@@ -264,7 +265,8 @@ namespace LCARS_Terminal {
                 return this.singleBrush;
             }
             // Applied at once only when there is no brush list. Otherwise the timer keeps choosing
-            // from the list, and singleBrush is used only on a tick that finds the list empty.
+            // from the list, and singleBrush is used only once a tick or an assignment of the list
+            // finds it empty.
             set {
                 this.singleBrush = value;
                 if (((this.brushList == null) 
@@ -361,6 +363,7 @@ namespace LCARS_Terminal {
             }
             else {
                 this.brushTimer.Stop();
+                this.path.Fill = this.singleBrush;
             }
         }
         

@@ -18,6 +18,12 @@ namespace LCARSTerminal.Tests
 		}
 
 		[Fact]
+		public void AShortResourceNameBesideTheTextsLeavesThemFound()
+		{
+			Assert.Equal("Hallo", LocalizeExtension.GetResourceValue("Texts", "Greeting", typeof(LocalizeExtensionTests), CultureInfo.InvariantCulture));
+		}
+
+		[Fact]
 		public void AnUnknownResourceNameThrows()
 		{
 			Assert.Throws<MissingManifestResourceException>(() => LocalizeExtension.GetResourceValue("NoSuchResource", "Settings", TerminalType, CultureInfo.InvariantCulture));
