@@ -1,10 +1,9 @@
 /*
- * Holds display types for a drive status view: a drive record that keeps its sizes beside the WPF
- * elements that chart it, an exception for an invalid system state, and a UserControl that draws a
- * filled corner shape with a caption. LCARSBow recomputes its path geometry whenever its size,
- * inner dimensions, rounding, alignment or padding change. Its fill comes from SingleBrush, or
- * from a timer that picks a random entry of BrushList at random intervals. The timer exists only
- * after InitTimer is given a Random. It runs only while BrushList has entries.
+ * A UserControl that draws a filled corner shape with a caption. LCARSBow recomputes its path
+ * geometry whenever its size, inner dimensions, rounding, alignment or padding change. Its fill
+ * comes from SingleBrush, or from a timer that picks a random entry of BrushList at random
+ * intervals. The timer exists only after InitTimer is given a Random. It runs only while BrushList
+ * has entries.
  */
 namespace LCARS_Terminal {
     using System;
@@ -14,92 +13,6 @@ namespace LCARS_Terminal {
     using System.Windows.Shapes;
     using System.Windows.Threading;
     
-    
-    /// <summary>
-    /// Pairs a drive's numbers (Size, Fill, Free), readiness, group and state with the labels,
-    /// shapes, buttons and scale used to draw it, so one object carries both the data and its
-    /// on-screen parts.
-    /// </summary>
-    public class DrvInfo {
-        public bool Ready;
-        
-        public DriveGroup Group;
-        
-        public DriveState State;
-        
-        public long Size;
-        
-        public long Fill;
-        
-        public long Free;
-        
-        public string Name;
-        
-        public string Description;
-        
-        public Brush Brush;
-        
-        public Image Image;
-        
-        public Label LabelChart;
-        
-        public Label[] LabelScaleValue;
-        
-        public TextBlock TextScale;
-        
-        public Ellipse Circle;
-        
-        public Line[] Line;
-        
-        public Path Arc;
-        
-        public LCARSButton ButtonInfo;
-        
-        public LCARSButton ButtonScale;
-        
-        public LCARSScale Scale;
-        
-        /// <summary>
-        /// Size and Free start at 1 and Fill at 0, so a new record describes a ready, normal drive
-        /// whose single unit is entirely free until real values are assigned. The element fields
-        /// stay null until set.
-        /// </summary>
-        public DrvInfo() {
-            this.Ready = true;
-            this.State = DriveState.Normal;
-            this.Size = 1L;
-            this.Fill = 0L;
-            this.Free = 1L;
-        }
-    }
-    
-    /// <summary>
-    /// Being serializable requires the protected (SerializationInfo, StreamingContext) constructor
-    /// below, which the runtime calls when deserializing.
-    /// </summary>
-    [System.SerializableAttribute()]
-    public class IllegalStateException : AbstractBusinessException {
-        
-        /// <summary>
-        /// Passes the fixed German message to the base constructor, so every instance made this
-        /// way carries the same text.
-        /// </summary>
-        public IllegalStateException() : 
-                base("Ungültiger Systemzustand") {
-        }
-        
-        protected IllegalStateException(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : 
-                base(info, context) {
-        }
-        
-        /// <summary>
-        /// Only forwards to the base class, because this type adds no fields of its own to
-        /// serialize.
-        /// </summary>
-        public override void GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) {
-            base.GetObjectData(info, context);
-        }
-    }
     
     public partial class LCARSBow : UserControl {
         
