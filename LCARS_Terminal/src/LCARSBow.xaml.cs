@@ -296,9 +296,9 @@ namespace LCARS_Terminal {
         }
         
         /// <summary>
-        /// Builds one closed figure from an outer arc of radius num5 and an inner arc of radius
-        /// num4. num and num2 are the inner width and height, each capped at the control's actual
-        /// size.
+        /// Builds one closed figure from an outer arc of radius outerRadius and an inner arc of
+        /// radius innerRadius. barWidth and barHeight are the inner width and height, each capped
+        /// at the control's actual size.
         /// </summary>
         private void updatePath() {
             // Inner width and height start at 0. Until both are set, the existing path data is
@@ -310,53 +310,53 @@ namespace LCARS_Terminal {
             PathFigure pathFigure = new PathFigure();
             PathGeometry pathGeometry = new PathGeometry();
             Point point = new Point();
-            double num = Math.Min(this.innerWidth, this.ActualWidth);
-            double num2 = Math.Min(this.innerHeight, this.ActualHeight);
+            double barWidth = Math.Min(this.innerWidth, this.ActualWidth);
+            double barHeight = Math.Min(this.innerHeight, this.ActualHeight);
             // The label gets the inner width minus both side margins. A non-positive result keeps
             // the label's previous width.
-            double num3 = (num - (2 * this.label.Margin.Left));
-            if ((num3 > 0)) {
-                this.label.Width = num3;
+            double labelWidth = (barWidth - (2 * this.label.Margin.Left));
+            if ((labelWidth > 0)) {
+                this.label.Width = labelWidth;
             }
-            double num4;
-            double num5;
+            double innerRadius;
+            double outerRadius;
             if ((this.rounded == false)) {
-                num4 = 0;
-                num5 = 0;
+                innerRadius = 0;
+                outerRadius = 0;
             }
-            else if (!num2.Equals(num)) {
-                num5 = Math.Min(64, ((Math.Max(num2, num) 
+            else if (!barHeight.Equals(barWidth)) {
+                outerRadius = Math.Min(64, ((Math.Max(barHeight, barWidth) 
                                 * 2) 
                                 / 3));
-                double num6 = (this.ActualHeight * 0.8);
-                if ((num5 > num6)) {
-                    num5 = num6;
+                double radiusLimit = (this.ActualHeight * 0.8);
+                if ((outerRadius > radiusLimit)) {
+                    outerRadius = radiusLimit;
                 }
-                num6 = (this.ActualWidth * 0.8);
-                if ((num5 > num6)) {
-                    num5 = num6;
+                radiusLimit = (this.ActualWidth * 0.8);
+                if ((outerRadius > radiusLimit)) {
+                    outerRadius = radiusLimit;
                 }
-                num4 = Math.Min((num5 / 3), ((Math.Min((this.ActualWidth - num), (this.ActualHeight - num2)) 
+                innerRadius = Math.Min((outerRadius / 3), ((Math.Min((this.ActualWidth - barWidth), (this.ActualHeight - barHeight)) 
                                 * 2) 
                                 / 3));
             }
             else {
-                num4 = Math.Min(64, (num / 2));
-                num5 = (num4 + num);
-                if ((num5 > this.ActualHeight)) {
-                    num5 = this.ActualHeight;
+                innerRadius = Math.Min(64, (barWidth / 2));
+                outerRadius = (innerRadius + barWidth);
+                if ((outerRadius > this.ActualHeight)) {
+                    outerRadius = this.ActualHeight;
                 }
-                if ((num5 > this.ActualWidth)) {
-                    num5 = this.ActualWidth;
+                if ((outerRadius > this.ActualWidth)) {
+                    outerRadius = this.ActualWidth;
                 }
             }
             switch (this.alignment) {
-                // Traces a bar of height num2 along the top and a bar of width num down the right
-                // edge. The outer arc sits at the top-right corner and the inner arc where the two
-                // bars meet. The label goes right when the vertical bar is wider than the top bar
+                // Traces a bar of height barHeight along the top and a bar of width barWidth down the
+                // right edge. The outer arc sits at the top-right corner and the inner arc where the
+                // two bars meet. The label goes right when the vertical bar is wider than the top bar
                 // is high, otherwise bottom.
                 case BowAlignment.SouthWest:
-                    if ((num > num2)) {
+                    if ((barWidth > barHeight)) {
                         this.label.HorizontalAlignment = System.Windows.HorizontalAlignment.Right;
                     }
                     else {
@@ -365,20 +365,20 @@ namespace LCARS_Terminal {
                     point.X = 0;
                     point.Y = 0;
                     pathFigure.StartPoint = point;
-                    point.X = (this.ActualWidth - num5);
+                    point.X = (this.ActualWidth - outerRadius);
                     pathFigure.Segments.Add(new LineSegment(point, true));
                     point.X = this.ActualWidth;
-                    point.Y = num5;
-                    pathFigure.Segments.Add(new ArcSegment(point, new Size(num5, num5), 0, false, SweepDirection.Clockwise, true));
+                    point.Y = outerRadius;
+                    pathFigure.Segments.Add(new ArcSegment(point, new Size(outerRadius, outerRadius), 0, false, SweepDirection.Clockwise, true));
                     point.Y = this.ActualHeight;
                     pathFigure.Segments.Add(new LineSegment(point, true));
-                    point.X = (this.ActualWidth - num);
+                    point.X = (this.ActualWidth - barWidth);
                     pathFigure.Segments.Add(new LineSegment(point, true));
-                    point.Y = (num2 + num4);
+                    point.Y = (barHeight + innerRadius);
                     pathFigure.Segments.Add(new LineSegment(point, true));
-                    point.X = (point.X - num4);
-                    point.Y = (point.Y - num4);
-                    pathFigure.Segments.Add(new ArcSegment(point, new Size(num4, num4), 0, false, SweepDirection.Counterclockwise, true));
+                    point.X = (point.X - innerRadius);
+                    point.Y = (point.Y - innerRadius);
+                    pathFigure.Segments.Add(new ArcSegment(point, new Size(innerRadius, innerRadius), 0, false, SweepDirection.Counterclockwise, true));
                     point.X = 0;
                     pathFigure.Segments.Add(new LineSegment(point, true));
                     point.Y = 0;
@@ -387,7 +387,7 @@ namespace LCARS_Terminal {
                 // Mirrors the previous case left to right: the vertical bar runs down the left
                 // edge, and the sweep directions are swapped so the arcs still bulge outward.
                 case BowAlignment.SouthEast:
-                    if ((num > num2)) {
+                    if ((barWidth > barHeight)) {
                         this.label.HorizontalAlignment = System.Windows.HorizontalAlignment.Left;
                     }
                     else {
@@ -396,20 +396,20 @@ namespace LCARS_Terminal {
                     point.X = this.ActualWidth;
                     point.Y = 0;
                     pathFigure.StartPoint = point;
-                    point.X = num5;
+                    point.X = outerRadius;
                     pathFigure.Segments.Add(new LineSegment(point, true));
                     point.X = 0;
-                    point.Y = num5;
-                    pathFigure.Segments.Add(new ArcSegment(point, new Size(num5, num5), 0, false, SweepDirection.Counterclockwise, true));
+                    point.Y = outerRadius;
+                    pathFigure.Segments.Add(new ArcSegment(point, new Size(outerRadius, outerRadius), 0, false, SweepDirection.Counterclockwise, true));
                     point.Y = this.ActualHeight;
                     pathFigure.Segments.Add(new LineSegment(point, true));
-                    point.X = num;
+                    point.X = barWidth;
                     pathFigure.Segments.Add(new LineSegment(point, true));
-                    point.Y = (num2 + num4);
+                    point.Y = (barHeight + innerRadius);
                     pathFigure.Segments.Add(new LineSegment(point, true));
-                    point.X = (point.X + num4);
-                    point.Y = (point.Y - num4);
-                    pathFigure.Segments.Add(new ArcSegment(point, new Size(num4, num4), 0, false, SweepDirection.Clockwise, true));
+                    point.X = (point.X + innerRadius);
+                    point.Y = (point.Y - innerRadius);
+                    pathFigure.Segments.Add(new ArcSegment(point, new Size(innerRadius, innerRadius), 0, false, SweepDirection.Clockwise, true));
                     point.X = this.ActualWidth;
                     pathFigure.Segments.Add(new LineSegment(point, true));
                     point.Y = 0;
@@ -418,7 +418,7 @@ namespace LCARS_Terminal {
                 // Mirrors the first case top to bottom: the horizontal bar lies along the bottom
                 // edge, so Y values are measured up from ActualHeight and the sweeps are reversed.
                 case BowAlignment.NorthWest:
-                    if ((num > num2)) {
+                    if ((barWidth > barHeight)) {
                         this.label.HorizontalAlignment = System.Windows.HorizontalAlignment.Right;
                     }
                     else {
@@ -427,20 +427,20 @@ namespace LCARS_Terminal {
                     point.X = 0;
                     point.Y = this.ActualHeight;
                     pathFigure.StartPoint = point;
-                    point.X = (this.ActualWidth - num5);
+                    point.X = (this.ActualWidth - outerRadius);
                     pathFigure.Segments.Add(new LineSegment(point, true));
                     point.X = this.ActualWidth;
-                    point.Y = (this.ActualHeight - num5);
-                    pathFigure.Segments.Add(new ArcSegment(point, new Size(num5, num5), 0, false, SweepDirection.Counterclockwise, true));
+                    point.Y = (this.ActualHeight - outerRadius);
+                    pathFigure.Segments.Add(new ArcSegment(point, new Size(outerRadius, outerRadius), 0, false, SweepDirection.Counterclockwise, true));
                     point.Y = 0;
                     pathFigure.Segments.Add(new LineSegment(point, true));
-                    point.X = (this.ActualWidth - num);
+                    point.X = (this.ActualWidth - barWidth);
                     pathFigure.Segments.Add(new LineSegment(point, true));
-                    point.Y = (this.ActualHeight - num2 - num4);
+                    point.Y = (this.ActualHeight - barHeight - innerRadius);
                     pathFigure.Segments.Add(new LineSegment(point, true));
-                    point.X = (point.X - num4);
-                    point.Y = (point.Y + num4);
-                    pathFigure.Segments.Add(new ArcSegment(point, new Size(num4, num4), 0, false, SweepDirection.Clockwise, true));
+                    point.X = (point.X - innerRadius);
+                    point.Y = (point.Y + innerRadius);
+                    pathFigure.Segments.Add(new ArcSegment(point, new Size(innerRadius, innerRadius), 0, false, SweepDirection.Clockwise, true));
                     point.X = 0;
                     pathFigure.Segments.Add(new LineSegment(point, true));
                     point.Y = this.ActualHeight;
@@ -449,7 +449,7 @@ namespace LCARS_Terminal {
                 // Mirrors both axes: the bars run along the bottom and the left edge, and the
                 // outer arc is at the bottom-left corner.
                 case BowAlignment.NorthEast:
-                    if ((num > num2)) {
+                    if ((barWidth > barHeight)) {
                         this.label.HorizontalAlignment = System.Windows.HorizontalAlignment.Left;
                     }
                     else {
@@ -458,20 +458,20 @@ namespace LCARS_Terminal {
                     point.X = this.ActualWidth;
                     point.Y = this.ActualHeight;
                     pathFigure.StartPoint = point;
-                    point.X = num5;
+                    point.X = outerRadius;
                     pathFigure.Segments.Add(new LineSegment(point, true));
                     point.X = 0;
-                    point.Y = (this.ActualHeight - num5);
-                    pathFigure.Segments.Add(new ArcSegment(point, new Size(num5, num5), 0, false, SweepDirection.Clockwise, true));
+                    point.Y = (this.ActualHeight - outerRadius);
+                    pathFigure.Segments.Add(new ArcSegment(point, new Size(outerRadius, outerRadius), 0, false, SweepDirection.Clockwise, true));
                     point.Y = 0;
                     pathFigure.Segments.Add(new LineSegment(point, true));
-                    point.X = num;
+                    point.X = barWidth;
                     pathFigure.Segments.Add(new LineSegment(point, true));
-                    point.Y = (this.ActualHeight - num2 - num4);
+                    point.Y = (this.ActualHeight - barHeight - innerRadius);
                     pathFigure.Segments.Add(new LineSegment(point, true));
-                    point.X = (point.X + num4);
-                    point.Y = (point.Y + num4);
-                    pathFigure.Segments.Add(new ArcSegment(point, new Size(num4, num4), 0, false, SweepDirection.Counterclockwise, true));
+                    point.X = (point.X + innerRadius);
+                    point.Y = (point.Y + innerRadius);
+                    pathFigure.Segments.Add(new ArcSegment(point, new Size(innerRadius, innerRadius), 0, false, SweepDirection.Counterclockwise, true));
                     point.X = this.ActualWidth;
                     pathFigure.Segments.Add(new LineSegment(point, true));
                     point.Y = this.ActualHeight;
