@@ -324,14 +324,14 @@ namespace LCARS_Terminal
             }
             else
             {
-                Color green = new Color();
-                green.R = data.color.R;
-                green.G = data.color.G;
-                green.B = data.color.B;
-                green.A = (byte)Math.Round(((1.0-(data.valueIdx-0.5*(valueMax - 1))/(valueMax - 1)*2.0) * 255.0));
+                Color fadedColor = new Color();
+                fadedColor.R = data.color.R;
+                fadedColor.G = data.color.G;
+                fadedColor.B = data.color.B;
+                fadedColor.A = (byte)Math.Round(((1.0-(data.valueIdx-0.5*(valueMax - 1))/(valueMax - 1)*2.0) * 255.0));
                 if (!fading)
                 {
-                    brush.GradientStops.Add(new GradientStop(green, 0.0));
+                    brush.GradientStops.Add(new GradientStop(fadedColor, 0.0));
                     brush.GradientStops.Add(new GradientStop(pathColor, (data.valueIdx - 0.5 * 
                         (valueMax - 1)) / data.valueUsed));
                     brush.GradientStops.Add(new GradientStop(pathColor, 1.0));
@@ -339,7 +339,7 @@ namespace LCARS_Terminal
                 else
                 {
                     brush.GradientStops.Add(new GradientStop(Colors.Transparent, 0.0));
-                    brush.GradientStops.Add(new GradientStop(green, 1.0));
+                    brush.GradientStops.Add(new GradientStop(fadedColor, 1.0));
                 }
             }
 

@@ -157,10 +157,10 @@ namespace LCARS_Terminal
                 label.Margin = new Thickness();
                 label.Width  = label.ActualWidth;
 
-                double factor1 =  1.0 * idx / (labelCount-1);
+                double fraction =  1.0 * idx / (labelCount-1);
 
                 Thickness margin = label.Margin;
-                margin.Left = idx * (gridNumber.ActualWidth - 4) / (labelCount - 1) - factor1 * label.Width + (idx == labelCount - 1 ? 4 : 0);
+                margin.Left = idx * (gridNumber.ActualWidth - 4) / (labelCount - 1) - fraction * label.Width + (idx == labelCount - 1 ? 4 : 0);
                 label.Margin = margin;
             }
         }
