@@ -206,16 +206,15 @@ namespace LCARS_Terminal
 			}
 			var assemblyName = assembly.GetName()
 				.Name + ".";
-			var shortResourceName = resourceName;
 			// The assembly-qualified key is tried first; the bare key gives a manager only while
 			// exactly one registered resource has that class name.
-			if (RESOURCE_MANAGER_CACHE.ContainsKey(assemblyName + shortResourceName))
+			if (RESOURCE_MANAGER_CACHE.ContainsKey(assemblyName + resourceName))
 			{
-				return RESOURCE_MANAGER_CACHE[assemblyName + shortResourceName];
+				return RESOURCE_MANAGER_CACHE[assemblyName + resourceName];
 			}
-			if (RESOURCE_MANAGER_CACHE.ContainsKey(shortResourceName))
+			if (RESOURCE_MANAGER_CACHE.ContainsKey(resourceName))
 			{
-				return RESOURCE_MANAGER_CACHE[shortResourceName];
+				return RESOURCE_MANAGER_CACHE[resourceName];
 			}
 
 			return null;
