@@ -128,7 +128,7 @@ namespace LCARS_Terminal {
 					// Milliseconds times 10000 gives ticks: the delay is 5000 + 0..24999 ms, e.g.
 					// a draw of 10000 gives 15000 ms, i.e. 150,000,000 ticks, so the colour holds
 					// 5 to 30 seconds.
-					nextChange=DateTime.Now.Ticks+((5000+random.Next(25000))*10000);
+					nextChange=DateTime.Now.Ticks+((5000+random.Next(25000))*TimeSpan.TicksPerMillisecond);
 				}
 				//Update:
 				if (lastEnabled!=this.IsEnabled||lastMouseOver!=this.IsMouseOver||lastPressed!=isPressed) {

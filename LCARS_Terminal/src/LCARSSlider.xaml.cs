@@ -192,8 +192,7 @@ namespace LCARS_Terminal
 
 			// Y grows downward, so the value is inverted: a click at Y = 30 on a 120-high control
 			// gives 1 - 0.25 = 0.75.
-			double number = point.Y / this.ActualHeight;
-			Value = 1 - number;
+			Value = 1 - point.Y / this.ActualHeight;
 		}
 		
 		/// <summary>
@@ -223,19 +222,19 @@ namespace LCARS_Terminal
 		
 		private void UserControl_MouseWheel(object sender, MouseWheelEventArgs e)
 		{
-			double oldValue = Value;
+			double newValue = Value;
 			// One wheel notch of 120 changes the value by 0.01; a positive Delta lowers it.
-			oldValue -= e.Delta / 120d / 100d;
+			newValue -= e.Delta / (double)Mouse.MouseWheelDeltaForOneLine / 100d;
 			
-			if (oldValue > 1)
+			if (newValue > 1)
 			{
-				oldValue = 1;
+				newValue = 1;
 			}
-			if (oldValue < 0)
+			if (newValue < 0)
 			{
-				oldValue = 0;
+				newValue = 0;
 			}			
-			Value = oldValue;
+			Value = newValue;
 		}
 	}
 }
