@@ -10,7 +10,6 @@ namespace LCARS_Terminal {
     using System.Windows;
     using System.Windows.Media;
     using System.Windows.Controls;
-    using System.Windows.Shapes;
     using System.Windows.Threading;
     
     
